@@ -57,7 +57,7 @@ public sealed class MainForm : Form
         int position = 0;
         int count = 0;
         FileInfo file;
-        FileInfo[] files = directory.GetFiles(StringDecoder.el(""));
+        FileInfo[] files = directory.GetFiles();
         bool flag;
         for (int i = 0; i < files.Length; i++)
         {

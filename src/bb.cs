@@ -1,0 +1,4 @@
+internal static class bb
+{
+    public static string bC = StringDecoder.el("");
+}
