@@ -210,7 +210,7 @@ namespace Manina.Windows.Forms
                     }
                 } catch (Exception)
                 {
-                    item.thumbnail = null;
+                    // not a picture: the item keeps ErrorImage
                 }
             }
             Invalidate();

@@ -27,8 +27,8 @@ namespace Snapper.Properties
         protected override void OnSettingsLoaded(object sender, SettingsLoadedEventArgs e)
         {
             base.OnSettingsLoaded(sender, e);
-            ClientSettingsSection section = ConfigurationManager.GetSection("userSettings/" + GetType().FullName) as ClientSettingsSection;
-            if (Type.GetType("Mono.Runtime") != null && section != null)
+            ClientSettingsSection section = Type.GetType("Mono.Runtime") == null ? null : ConfigurationManager.GetSection("userSettings/" + GetType().FullName) as ClientSettingsSection;
+            if (section != null)
             {
                 foreach (SettingElement element in section.Settings)
                 {
