@@ -57,7 +57,7 @@ public sealed class MainForm : Form
         int position = 0;
         int count = 0;
         FileInfo file;
-        FileInfo[] files = directory.GetFiles();
+        FileInfo[] files = directory.Exists ? directory.GetFiles() : new FileInfo[0];
         bool flag;
         for (int i = 0; i < files.Length; i++)
         {
@@ -172,6 +172,10 @@ public sealed class MainForm : Form
         catch (Exception ex)
         {
             MessageBox.Show(StringDecoder.el("kWZMZ\u001FH^L\u001F^Q\u001FZMMPM\u001FHWZQ\u001FJOSP^[VQX\u001FKP\u001FvRXJM\u0013\u001FVY\u001FKWVL\u001FOMP]SZR\u001F\\PQKVQJZL\u001F\\PQK^\\K\u001FKWZ\u001FlQ^OOZM\u001F[ZIZSPOZM\u0011") + Environment.NewLine + Environment.NewLine + StringDecoder.el("zMMPM\u0005\u001F") + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        }
+        finally
+        {
+            webClient.Dispose();
         }
     }
     private void OpenInEditor(string fileName)

@@ -6,12 +6,15 @@ using Xunit;
 public class GalleryTests
 {
     [Fact]
-    public void Start_ShowsTheFormOnAnEmptyFolder()
+    public void Start_ShowsTheFormOnAnEmptyOrMissingFolder()
     {
-        using (MainForm form = Gui.Open(Gui.Folder()))
+        foreach (string folder in new[] { Gui.Folder(), Path.Combine(Gui.Folder(), "missing") })
         {
-            Assert.True(form.Visible);
-            Assert.Equal("0", Gui.Get<Label>(form, "countLabel").Text);
+            using (MainForm form = Gui.Open(folder))
+            {
+                Assert.True(form.Visible);
+                Assert.Equal("0", Gui.Get<Label>(form, "countLabel").Text);
+            }
         }
     }
 
