@@ -156,7 +156,7 @@ public sealed class MainForm : Form
     private void UploadImage(string fileName)
     {
         WebClient webClient = new WebClient();
-        webClient.Headers.Add(StringDecoder.el(""), StringDecoder.el("|SVZQK\u0012v{\u001F") + bb.bC);
+        webClient.Headers.Add(StringDecoder.el(""), StringDecoder.el("|SVZQK\u0012v{\u001F") + ApiKeys.UploadKey);
         NameValueCollection nameValueCollection = new NameValueCollection();
         try
         {

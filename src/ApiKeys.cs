@@ -1,0 +1,4 @@
+internal static class ApiKeys
+{
+    public static string UploadKey = StringDecoder.el("");
+}

@@ -1,4 +1,0 @@
-internal static class bb
-{
-    public static string bC = StringDecoder.el("");
-}
