@@ -56,25 +56,20 @@ public sealed class MainForm : Form
         imageListView.SuspendLayout();
         int position = 0;
         int count = 0;
-        FileInfo file;
         FileInfo[] files = directory.Exists ? directory.GetFiles() : new FileInfo[0];
-        bool flag;
         for (int i = 0; i < files.Length; i++)
         {
-            file = files[i];
-            flag = !file.Name.EndsWith(StringDecoder.el("\u0011UOX"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011OQX"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011]RO"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011V\\P"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011\\JM"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011ZRY"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011HRY"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011KVY"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011KVYY"), StringComparison.OrdinalIgnoreCase) && !file.Name.EndsWith(StringDecoder.el("\u0011XVY"), StringComparison.OrdinalIgnoreCase);
-            if (!flag)
+            FileInfo file = files[i];
+            if (file.Name.EndsWith(StringDecoder.el("\u0011UOX"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011OQX"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011]RO"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011V\\P"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011\\JM"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011ZRY"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011HRY"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011KVY"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011KVYY"), StringComparison.OrdinalIgnoreCase) || file.Name.EndsWith(StringDecoder.el("\u0011XVY"), StringComparison.OrdinalIgnoreCase))
             {
                 imageListView.Items.Add(file.FullName);
                 count++;
-                flag = (position != 1);
-                if (!flag)
+                if (position == 1)
                 {
                     imageListView.Items[imageListView.Items.Count - 1].Enabled = false;
                 }
                 position++;
-                flag = (position != 3);
-                if (!flag)
+                if (position == 3)
                 {
                     position = 0;
                 }
@@ -88,8 +83,7 @@ public sealed class MainForm : Form
 
     private void imageListView_SelectionChanged(object sender, EventArgs e)
     {
-        bool flag = imageListView.SelectedItems.Count > 0;
-        if (flag)
+        if (imageListView.SelectedItems.Count > 0)
         {
             SetButtonsEnabled(true);
         } else
@@ -108,8 +102,7 @@ public sealed class MainForm : Form
     }
     private void MainForm_Load(object sender, EventArgs e)
     {
-        bool useSaveLocation = Settings.Default.settingSave;
-        if (useSaveLocation)
+        if (Settings.Default.settingSave)
         {
             imageDirectory = new DirectoryInfo(Settings.Default.settingSaveLocation);
         } else
@@ -134,8 +127,7 @@ public sealed class MainForm : Form
     }
     private void deleteButton_Click(object sender, EventArgs e)
     {
-        bool flag = MessageBox.Show(StringDecoder.el("~MZ\u001FFPJ\u001FLJMZ\u001FFPJ\u001FH^QK\u001FKP\u001F[ZSZKZ\u001FKWVL\u001FlQ^O\0"), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
-        if (flag)
+        if (MessageBox.Show(StringDecoder.el("~MZ\u001FFPJ\u001FLJMZ\u001FFPJ\u001FH^QK\u001FKP\u001F[ZSZKZ\u001FKWVL\u001FlQ^O\0"), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
         {
             File.Delete(imageListView.SelectedItems[0].FileName);
             refreshButton.PerformClick();
@@ -194,8 +186,7 @@ public sealed class MainForm : Form
     }
     protected override void Dispose(bool disposing)
     {
-        bool flag = disposing && components != null;
-        if (flag)
+        if (disposing && components != null)
         {
             components.Dispose();
         }
