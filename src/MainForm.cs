@@ -147,27 +147,25 @@ public sealed class MainForm : Form
     }
     private void UploadImage(string fileName)
     {
-        WebClient webClient = new WebClient();
-        webClient.Headers.Add(StringDecoder.el(""), StringDecoder.el("|SVZQK\u0012v{\u001F") + ApiKeys.UploadKey);
-        NameValueCollection nameValueCollection = new NameValueCollection();
-        try
+        using (WebClient webClient = new WebClient())
         {
-            nameValueCollection.Add(StringDecoder.el("VR^XZ"), Convert.ToBase64String(File.ReadAllBytes(fileName)));
-            byte[] bytes = webClient.UploadValues(StringDecoder.el("WKKOL\u0005\u0010\u0010^OV\u0011VRXJM\u0011\\PR\u0010\u000C\u0010VR^XZ"), nameValueCollection);
-            string input = Encoding.ASCII.GetString(bytes);
-            Regex regex = new Regex(StringDecoder.el(""));
-            string text = regex.Match(input).ToString();
-            text = text.Replace(StringDecoder.el(""), StringDecoder.el("")).Replace(StringDecoder.el("\u001D"), StringDecoder.el("")).Replace(StringDecoder.el("c\u0010"), StringDecoder.el("\u0010"));
-            Clipboard.SetText(text);
-            MessageBox.Show(StringDecoder.el("kWZ\u001FvR^XZ\u001FH^L\u001FLJ\\\\ZLYJSSF\u001FJOSP^[Z[\u001FKP\u001FvRXJM\u001F^Q[\u001F^\u001FMZLJSK\u001FSVQT\u001FH^L\u001F\\POVZ[\u001FKP\u001FFPJM\u001F\\SVO]P^M[\u0011"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-        }
-        catch (Exception ex)
-        {
-            MessageBox.Show(StringDecoder.el("kWZMZ\u001FH^L\u001F^Q\u001FZMMPM\u001FHWZQ\u001FJOSP^[VQX\u001FKP\u001FvRXJM\u0013\u001FVY\u001FKWVL\u001FOMP]SZR\u001F\\PQKVQJZL\u001F\\PQK^\\K\u001FKWZ\u001FlQ^OOZM\u001F[ZIZSPOZM\u0011") + Environment.NewLine + Environment.NewLine + StringDecoder.el("zMMPM\u0005\u001F") + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-        }
-        finally
-        {
-            webClient.Dispose();
+            webClient.Headers.Add(StringDecoder.el(""), StringDecoder.el("|SVZQK\u0012v{\u001F") + ApiKeys.UploadKey);
+            NameValueCollection nameValueCollection = new NameValueCollection();
+            try
+            {
+                nameValueCollection.Add(StringDecoder.el("VR^XZ"), Convert.ToBase64String(File.ReadAllBytes(fileName)));
+                byte[] bytes = webClient.UploadValues(StringDecoder.el("WKKOL\u0005\u0010\u0010^OV\u0011VRXJM\u0011\\PR\u0010\u000C\u0010VR^XZ"), nameValueCollection);
+                string input = Encoding.ASCII.GetString(bytes);
+                Regex regex = new Regex(StringDecoder.el(""));
+                string text = regex.Match(input).ToString();
+                text = text.Replace(StringDecoder.el(""), StringDecoder.el("")).Replace(StringDecoder.el("\u001D"), StringDecoder.el("")).Replace(StringDecoder.el("c\u0010"), StringDecoder.el("\u0010"));
+                Clipboard.SetText(text);
+                MessageBox.Show(StringDecoder.el("kWZ\u001FvR^XZ\u001FH^L\u001FLJ\\\\ZLYJSSF\u001FJOSP^[Z[\u001FKP\u001FvRXJM\u001F^Q[\u001F^\u001FMZLJSK\u001FSVQT\u001FH^L\u001F\\POVZ[\u001FKP\u001FFPJM\u001F\\SVO]P^M[\u0011"), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(StringDecoder.el("kWZMZ\u001FH^L\u001F^Q\u001FZMMPM\u001FHWZQ\u001FJOSP^[VQX\u001FKP\u001FvRXJM\u0013\u001FVY\u001FKWVL\u001FOMP]SZR\u001F\\PQKVQJZL\u001F\\PQK^\\K\u001FKWZ\u001FlQ^OOZM\u001F[ZIZSPOZM\u0011") + Environment.NewLine + Environment.NewLine + StringDecoder.el("zMMPM\u0005\u001F") + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
     }
     private void OpenInEditor(string fileName)
